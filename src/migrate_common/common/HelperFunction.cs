@@ -1,0 +1,11 @@
+namespace migrate_common
+{
+    public enum MigrateAction
+    {
+        Transfer,
+        CopyMirror,
+        CreateFullTextTable,
+        InitCloudParentTable,
+        Login
+    }
+}
