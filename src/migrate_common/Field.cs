@@ -6,6 +6,8 @@ using Guodao;
 
 namespace migrate_common.model
 {
+    using common = migrate_common.FieldTranslate.common;
+
     public class Field
     {
         public string name { set; get; }

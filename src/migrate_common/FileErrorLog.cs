@@ -15,7 +15,7 @@ namespace migrate_common
             {
                 string path = AppDomain.CurrentDomain.BaseDirectory + "\\runtime-err.txt";
                 StreamWriter sw = new StreamWriter(path, true);
-                sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss\t" + err));
+                sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + err);
                 sw.Flush();
                 sw.Close();
             }

@@ -11,7 +11,11 @@ namespace migrate_common
     public class Log
     {
         public LogRecord logRecord = new LogRecord();
-        public string baseUrl = "http://203.0.113.10:8909/";
+        /// <summary>
+        /// 迁移服务器地址，取自App.config的appSettings（migrationServer），没有则用默认地址
+        /// </summary>
+        public static string serverUrl = System.Configuration.ConfigurationManager.AppSettings["migrationServer"] ?? "http://203.0.113.10:8909/";
+        public string baseUrl = serverUrl;
         public string message = "";
 
         public bool save()

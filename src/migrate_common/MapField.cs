@@ -19,5 +19,10 @@ namespace migrate_common.model
             this.val = val;
             max_length = int.MaxValue;
         }
+
+        public override string ToString()
+        {
+            return this.dest + "\t" + this.source;
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace migrate_common.TableInformation
             var inputData = JsonConvert.SerializeObject(info);
             try
             {
-                RESTful.PutJson("http://203.0.113.10:8909/tableinformation/comment/add", inputData);
+                RESTful.PutJson(Log.serverUrl + "tableinformation/comment/add", inputData);
             }
             catch (System.Exception ex)
             {
@@ -56,7 +56,7 @@ namespace migrate_common.TableInformation
 
             try
             {
-                RESTful.Get("http://203.0.113.10:8909/tableinformation/update/status?table=" + tableName + "&event=" + statuField + "&val=" + statusValue);
+                RESTful.Get(Log.serverUrl + "tableinformation/update/status?table=" + tableName + "&event=" + statuField + "&val=" + statusValue);
                 System.Windows.Forms.MessageBox.Show(string.Format("表{0}内的数据还没有清除，等复制完镜像后清除已导出的数据后， 再进行下一个导表操作", tableName));
                 return true;
             }
@@ -78,7 +78,7 @@ namespace migrate_common.TableInformation
 
             try
             {
-                var status = RESTful.Get("http://203.0.113.10:8909/tableinformation/get/status?table=" + tableName + "&event=" + field);
+                var status = RESTful.Get(Log.serverUrl + "tableinformation/get/status?table=" + tableName + "&event=" + field);
                 return status;
             }
             catch (System.Exception ex)

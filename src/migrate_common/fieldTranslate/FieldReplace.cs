@@ -38,7 +38,7 @@ namespace migrate_common.FieldTranslate
             List<string> fieldChars = common.regKeys(fieldString, regField);
             foreach (string fieldChar in fieldChars)
             {
-                f = dr[fieldChar.Replace("[", "").Replace("]", "")].ToString();
+                f = f.Replace(fieldChar, dr[fieldChar.Replace("[", "").Replace("]", "")].ToString());
             }
             return f;
         }

@@ -35,6 +35,16 @@ namespace migrate_common.FieldTranslate
         }
 
         /// <summary>
+        /// null、DBNull和空串都算空
+        /// </summary>
+        /// <param name="o"></param>
+        /// <returns></returns>
+        public static bool IsNotEmpty(object o)
+        {
+            return o != null && o != DBNull.Value && o.ToString() != "";
+        }
+
+        /// <summary>
         /// 给数据库名称字段加上前缀。
         /// </summary>
         /// <param name="dbname"></param>
