@@ -46,6 +46,10 @@ namespace migrate_common.Tests
                 Assert.Equal("", result["empty"]);
                 Assert.Equal("fixed text", result["fixed"]);
                 Assert.Equal("lib", result["site"]);
+                System.Threading.Thread.Sleep(1100);
+                string before = System.DateTime.Now.ToString();
+                string now = values(Translate.translate(row, new List<MapField> { new MapField("#NOW#", "now", null) }, new Dictionary<string, string>()))["now"];
+                Assert.Contains(now, new[] { before, System.DateTime.Now.ToString() });
             }
         }
 

@@ -6,7 +6,7 @@ namespace migrate_common.FieldTranslate
 {
     public class Constant
     {
-        public static Dictionary<string, string> dictValues = new Dictionary<string, string>(){
+        public static Dictionary<string, string> dictValues => new Dictionary<string, string>(){
             {"#TODAY#", DateTime.Now.ToString("yyyy-MM-dd")},
             {"#NOW#", DateTime.Now.ToString()},
             {"#EMPTY#", ""},
