@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using migrate_common.FieldTranslate;
 using migrate_common.model;
@@ -46,10 +48,10 @@ namespace migrate_common.Tests
                 Assert.Equal("", result["empty"]);
                 Assert.Equal("fixed text", result["fixed"]);
                 Assert.Equal("lib", result["site"]);
-                System.Threading.Thread.Sleep(1100);
-                string before = System.DateTime.Now.ToString();
+                Thread.Sleep(1100);
+                string before = DateTime.Now.ToString();
                 string now = values(Translate.translate(row, new List<MapField> { new MapField("#NOW#", "now", null) }, new Dictionary<string, string>()))["now"];
-                Assert.Contains(now, new[] { before, System.DateTime.Now.ToString() });
+                Assert.Contains(now, new[] { before, DateTime.Now.ToString() });
             }
         }
 
