@@ -1,7 +1,8 @@
-namespace migrate_common.TableInformation
+namespace migrate_common.model
 {
-    /// <summary>
-    /// 用来标记表状态
-    /// </summary>
-    public enum StatusValue { FILL_FULLTEXT, HAS_FINAL_PUBLISHED }
+    public class TableInformation
+    {
+        public string tableName { get; set; }
+        public string comment { get; set; }
+    }
 }
