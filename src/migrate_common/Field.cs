@@ -1,4 +1,4 @@
-using migrate_common.model;
+using migrate_common.model.JsonData;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,16 +65,16 @@ namespace migrate_common.model
                 switch (parentField)
                 {
                     case "author_json":
-                        List<migrate_common.model.JsonData.Author> authors = (List<migrate_common.model.JsonData.Author>)JsonObject;
+                        List<Author> authors = (List<Author>)JsonObject;
 
                         val = string.Join("; ", authors.FindAll(a => common.IsNotEmpty(a.GetPropertyValue(subFieldName))).Map(b => b.GetPropertyValue(subFieldName)).ToList());
                         break;
                     case "db_json":
-                        List<migrate_common.model.JsonData.DbCategory> dbs = (List<migrate_common.model.JsonData.DbCategory>)JsonObject;
+                        List<DbCategory> dbs = (List<DbCategory>)JsonObject;
                         val = string.Join("; ", dbs.FindAll(a => common.IsNotEmpty(a.GetPropertyValue(subFieldName))).Map(b => b.GetPropertyValue(subFieldName)).ToList());
                         break;
                     case "dissertation_json":
-                        var diss = (migrate_common.model.JsonData.Dissertation)JsonObject;
+                        var diss = (Dissertation)JsonObject;
                         val = string.Join("; ", diss.school.FindAll(a => common.IsNotEmpty(a.GetPropertyValue(lastFieldName))).Map(b => b.GetPropertyValue(lastFieldName)).ToList());
                         break;
                     default:
@@ -86,20 +86,20 @@ namespace migrate_common.model
             {
                 if (arrayPosition == -1)
                 {
-                    var obj = new migrate_common.model.JsonData.JsonDataClass(this.JsonObject);
+                    var obj = new JsonDataClass(this.JsonObject);
                     if (obj != null)
                     {
                         val = obj.getPropertyValue(this.subFieldName);
                     }
                     if (lastPos > -1)
                     {
-                        var child = new migrate_common.model.JsonData.JsonDataClass(val);
+                        var child = new JsonDataClass(val);
                         val = child.getValue(this.arrayPosition, this.parentField, this.subFieldName, this.lastPos, this.lastFieldName);
                     }
                 }
                 else
                 {
-                    var obj = new migrate_common.model.JsonData.JsonDataClass(this.JsonObject);
+                    var obj = new JsonDataClass(this.JsonObject);
                     val = obj.getValue(this.arrayPosition, this.parentField, this.subFieldName, this.lastPos, this.lastFieldName);
                 }
             }
@@ -119,31 +119,31 @@ namespace migrate_common.model
             switch (this.name)
             {
                 case "author_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<List<migrate_common.model.JsonData.Author>>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<List<Author>>(this.value.ToString());
                     break;
                 case "db_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<List<migrate_common.model.JsonData.DbCategory>>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<List<DbCategory>>(this.value.ToString());
                     break;
                 case "publish_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<migrate_common.model.JsonData.Publish>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<Publish>(this.value.ToString());
                     break;
                 case "series_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<migrate_common.model.JsonData.Series>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<Series>(this.value.ToString());
                     break;
                 case "source_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<migrate_common.model.JsonData.Source>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<Source>(this.value.ToString());
                     break;
                 case "dissertation_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<migrate_common.model.JsonData.Dissertation>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<Dissertation>(this.value.ToString());
                     break;
                 case "evaluation_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<migrate_common.model.JsonData.Evaluation>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<Evaluation>(this.value.ToString());
                     break;
                 case "fulltext_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<migrate_common.model.JsonData.Fulltext>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<Fulltext>(this.value.ToString());
                     break;
                 case "process_json":
-                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<migrate_common.model.JsonData.Process>(this.value.ToString());
+                    this.JsonObject = this.value == null ? null : JsonConvert.DeserializeObject<Process>(this.value.ToString());
                     break;
                 default:
                     break;
