@@ -50,7 +50,7 @@ namespace migrate_common
                 settings.NullValueHandling = NullValueHandling.Ignore;
                 settings.DateFormatHandling = DateFormatHandling.MicrosoftDateFormat;
                 var logRecordText = JsonConvert.SerializeObject(logRecord, settings);
-                var result = RESTful.PostJson(baseUrl + "log/update", logRecordText);
+                RESTful.PostJson(baseUrl + "log/update", logRecordText);
                 message = "";
                 return true;
             }

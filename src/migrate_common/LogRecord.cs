@@ -55,8 +55,8 @@ namespace migrate_common
             long ticks;
             if (value is DateTime)
             {
-                var datetime2 = new DateTime(1970, 1, 1);
-                var ts = ((DateTime)value) - datetime2;
+                var epoch = new DateTime(1970, 1, 1);
+                var ts = ((DateTime)value) - epoch;
                 if (ts.TotalSeconds < 0)
                 {
                     ticks = 0L;

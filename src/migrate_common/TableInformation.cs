@@ -78,8 +78,7 @@ namespace migrate_common.TableInformation
 
             try
             {
-                var status = RESTful.Get(Log.serverUrl + "tableinformation/get/status?table=" + tableName + "&event=" + field);
-                return status;
+                return RESTful.Get(Log.serverUrl + "tableinformation/get/status?table=" + tableName + "&event=" + field);
             }
             catch (System.Exception ex)
             {

@@ -102,10 +102,8 @@ namespace migrate_common
             List<DataRow> dataList = connFrom.GetDataList(fromIdSql);
             if (log != null && dataList.Count > 0)
             {
-                int min = int.MaxValue;
-                int max = int.MinValue;
-                min = int.Parse(dataList[0][0].ToString());
-                max = int.Parse(dataList[dataList.Count - 1][0].ToString());
+                int min = int.Parse(dataList[0][0].ToString());
+                int max = int.Parse(dataList[dataList.Count - 1][0].ToString());
                 log.logRecord.minId = min;
                 log.logRecord.maxId = max;
             }

@@ -28,8 +28,7 @@ namespace migrate_common.common
                 var folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                 string UIFile = folder + sp + programName + sp + "position.txt";
                 var jsonString = File.ReadAllText(UIFile);
-                var obj = JsonConvert.DeserializeObject<PoseSize>(jsonString);
-                return obj;
+                return JsonConvert.DeserializeObject<PoseSize>(jsonString);
             }
             catch
             {

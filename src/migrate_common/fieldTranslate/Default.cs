@@ -34,8 +34,7 @@ namespace migrate_common.FieldTranslate
         {
             try
             {
-                var val = dr[fieldString];
-                return val.ToString();
+                return dr[fieldString].ToString();
             }
             catch (Exception) 
             { 

@@ -10,9 +10,7 @@ namespace migrate_common.FieldTranslate
     {
         public static string process(string fieldString, MigrateWhole whole, List<string> ErrorMessage)
         {
-            string f = fieldString;
-
-            return f;
+            return fieldString;
         }
     }
 }

@@ -53,8 +53,8 @@ namespace migrate_common.FieldTranslate
 
             if (ErrorMessage.Count > 0 && !hasConfirm) 
             {                //if confirm reuse the rule , donot confirm twice
-                DialogResult dr2 = MessageBox.Show( "有不对应的字段："+ErrorMessage.Join(", ")+", 是否要继续？" , "出错了",MessageBoxButtons.YesNo);
-                if (dr2 == DialogResult.No) return null;
+                DialogResult answer = MessageBox.Show( "有不对应的字段："+ErrorMessage.Join(", ")+", 是否要继续？" , "出错了",MessageBoxButtons.YesNo);
+                if (answer == DialogResult.No) return null;
                 else hasConfirm = true;
             }
             return result;
@@ -81,7 +81,7 @@ namespace migrate_common.FieldTranslate
                     source = Default.process2(source, dr, ErrorMessage);
                 }
 
-                if (source != null && source.ToString().Length > f.max_length)
+                if (source != null && source.Length > f.max_length)
                 {
                     source = source.Substring(0, f.max_length);
                 }
@@ -91,8 +91,8 @@ namespace migrate_common.FieldTranslate
 
             if (ErrorMessage.Count > 0 && !hasConfirm)
             {                //if confirm reuse the rule , donot confirm twice
-                DialogResult dr2 = MessageBox.Show("有不对应的字段：" + ErrorMessage.Join(", ") + ", 是否要继续？", "出错了", MessageBoxButtons.YesNo);
-                if (dr2 == DialogResult.No) return null;
+                DialogResult answer = MessageBox.Show("有不对应的字段：" + ErrorMessage.Join(", ") + ", 是否要继续？", "出错了", MessageBoxButtons.YesNo);
+                if (answer == DialogResult.No) return null;
                 else hasConfirm = true;
             }
             return result;

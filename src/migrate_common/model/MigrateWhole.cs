@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Guodao;
 
 namespace migrate_common.model
@@ -203,8 +202,7 @@ namespace migrate_common.model
 
             for (int i = 0; i < properties.Count(); i++)
             {
-                PropertyInfo p = properties[i];
-                list.Add(p.Name.ToLower());
+                list.Add(properties[i].Name.ToLower());
             }
 
             return list;
@@ -447,12 +445,12 @@ namespace migrate_common.model
 
                 //邮件地址
                 email = array.Count > 0 ? array[0].email : "";
-                email1 = array.Count > 0 ? array[0].email : ""; ;
-                email2 = array.Count > 1 ? array[1].email : ""; ;
-                email3 = array.Count > 2 ? array[2].email : ""; ;
+                email1 = array.Count > 0 ? array[0].email : "";
+                email2 = array.Count > 1 ? array[1].email : "";
+                email3 = array.Count > 2 ? array[2].email : "";
 
                 //机构相关字段
-                organs = String.Join("; ", array.Filter((a) => a.organ.IsNotEmpty()).Map((a) => a.organ).ToList().ToUniqStringList());
+                organs = String.Join("; ", array.Filter((a) => a.organ.IsNotEmpty()).Map((a) => a.organ).ToUniqStringList());
                 organ = array.Count > 0 ? array[0].organ : "";
                 organ1 = organ;
                 organ2 = array.Count > 1 ? array[1].organ : "";
@@ -461,7 +459,7 @@ namespace migrate_common.model
                 //机构名称
                 organ_name = array.Count > 0 ? array[0].organ_name : "";
                 organ_name1 = organ_name;
-                organ_name2 = array.Count > 1 ? array[1].organ_name : ""; ;
+                organ_name2 = array.Count > 1 ? array[1].organ_name : "";
                 organ_name3 = array.Count > 2 ? array[2].organ_name : "";
 
                 //机构编号

@@ -64,9 +64,8 @@ namespace migrate_common.model.JsonData
                         {
                             if (schools.Count >= (lastPos - 1) && n >= 0 && n < schools.Count)
                             {
-                                var s = schools[n];
-                                School schoool = (School)s;
-                                v = schoool.GetPropertyValue(lastName);
+                                var school = (School)schools[n];
+                                v = school.GetPropertyValue(lastName);
                             }
                         }
                     }
